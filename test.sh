@@ -11,7 +11,8 @@ mcs -target:library -r:System.Web.dll -r:System.Web.Extensions.dll -r:System.Con
 cp -r src/iRs2 "$tmp/site"
 rm -f "$tmp/site/App_Data/irs2.db"
 bash start.sh "$port" "$tmp/site" > "$tmp/start.log" 2>&1 &
-trap 'kill $!; wait $! || true; rm -rf "$tmp"' EXIT
+site_pid=$!
+trap 'kill $site_pid; wait $site_pid || true; rm -rf "$tmp"' EXIT
 # The host compiles the site on its first request.
 for i in $(seq 120); do
   curl -s -o /dev/null "http://127.0.0.1:$port/Default.aspx" && break

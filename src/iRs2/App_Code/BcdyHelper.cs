@@ -99,16 +99,21 @@ public class BcdyHelper : BaseHelper
             objRequest.jd, objRequest.bcdy, objRequest.ch);
     }
 
+    private BcdyResponseInfo SaveRow(string strTable, string strColumns, params object[] objValues)
+    {
+        return Save<BcdyResponseInfo>("bcdy", "调度单不存在.", strTable, strColumns, objValues);
+    }
+
     //点名
     public BcdyResponseInfo SaveBcdydm(string strBCDY, string strCH, string strDM, string strRQ, string strKEY, string strFLAG, string strBZ, string strMX)
     {
-        return Save<BcdyResponseInfo>("bcdy", "调度单不存在.", "bcdy_dm", "bcdy, ch, driver, rq, key, flag, bz, mx", strBCDY, strCH, strDM, strRQ, strKEY, strFLAG, strBZ, strMX);
+        return SaveRow("bcdy_dm", "bcdy, ch, driver, rq, key, flag, bz, mx", strBCDY, strCH, strDM, strRQ, strKEY, strFLAG, strBZ, strMX);
     }
 
     //景点签到
     public BcdyResponseInfo SaveBcdyjd(string strBCDY, string strCH, string strJD, string strRQ, string strKEY, string strXSFS, string strSK, string strBZ)
     {
-        return Save<BcdyResponseInfo>("bcdy", "调度单不存在.", "bcdy_jd", "bcdy, ch, jd, rq, key, xsfs, sk, bz", strBCDY, strCH, strJD, strRQ, strKEY, strXSFS, strSK, strBZ);
+        return SaveRow("bcdy_jd", "bcdy, ch, jd, rq, key, xsfs, sk, bz", strBCDY, strCH, strJD, strRQ, strKEY, strXSFS, strSK, strBZ);
     }
 
     //结束:设置该车的js
@@ -124,6 +129,6 @@ public class BcdyHelper : BaseHelper
     //报账
     public BcdyResponseInfo SaveBcdybz(string strBCDY, string strPerson, string strBCID, string strDM, string strRQ, string strBZ_DF, string strBZ_TC, string strBZ_MX)
     {
-        return Save<BcdyResponseInfo>("bcdy", "调度单不存在.", "bcdy_bz", "bcdy, person, bc, driver, rq, dfmoney, tcmoney, mx", strBCDY, strPerson, strBCID, strDM, strRQ, strBZ_DF, strBZ_TC, strBZ_MX);
+        return SaveRow("bcdy_bz", "bcdy, person, bc, driver, rq, dfmoney, tcmoney, mx", strBCDY, strPerson, strBCID, strDM, strRQ, strBZ_DF, strBZ_TC, strBZ_MX);
     }
 }
