@@ -11,6 +11,7 @@ public class LoginDownTests
         Assert.Equal(1, (int)answer["retcode"]!);
         Assert.Equal("1", (string)answer["personid"]!);
         Assert.Equal("张导", (string)answer["person"]!);
+        Assert.DoesNotContain("123456", Site.Sql("SELECT password FROM person WHERE code = 'dy001'"));
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 -- 第一次启动时载入的样例数据,测试也用它
-INSERT INTO person (id, code, name, password) VALUES (1, 'dy001', '张导', '123456');
+INSERT INTO person (id, code, name, password) VALUES (1, 'dy001', '张导', '100000$BrIvraY/aAxS07+xNiRRqQ==$dgMZXfKn4taIgsqw2LUP1IIKORxMIGROIKugIFFW7BQ=');
 
 INSERT INTO spot (id, name, crjg, etjg, lrjg) VALUES (1, '故宫', 60, 20, 30), (2, '长城', 45, 25, 0);
 INSERT INTO hotel (id, name, bzjg, srjg, djjg, qpjg, jcjg, mfjg) VALUES (1, '和平宾馆', 380, 320, 260, 180, 40, 0);

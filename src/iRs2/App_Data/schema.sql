@@ -1,5 +1,5 @@
 -- iRs2 的数据表(SQLite,替代原来的 SQL Server)
--- 导游
+-- 导游; password 存 PBKDF2-SHA256 的 次数$盐$哈希, 不存明文
 CREATE TABLE person (id integer primary key, code text, name text, password text);
 
 -- 可下载的基础数据:code 为表名
