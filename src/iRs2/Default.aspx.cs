@@ -1128,23 +1128,23 @@ public partial class _Default : System.Web.UI.Page
                 string strGWJED = Request["gwjed"];
                 string strGWJEE = Request["gwjee"];
                 string strGWJEF = Request["gwjef"];
-                string strGWJEA_RATATIO = Request["gwjea_ratio"];
-                string strGWJEB_RATATIO = Request["gwjeb_ratio"];
-                string strGWJEC_RATATIO = Request["gwjec_ratio"];
-                string strGWJED_RATATIO = Request["gwjed_ratio"];
-                string strGWJEE_RATATIO = Request["gwjee_ratio"];
-                string strGWJEF_RATATIO = Request["gwjef_ratio"];
+                string strGWJEA_RATIO = Request["gwjea_ratio"];
+                string strGWJEB_RATIO = Request["gwjeb_ratio"];
+                string strGWJEC_RATIO = Request["gwjec_ratio"];
+                string strGWJED_RATIO = Request["gwjed_ratio"];
+                string strGWJEE_RATIO = Request["gwjee_ratio"];
+                string strGWJEF_RATIO = Request["gwjef_ratio"];
                 string strXTJE = Request["xtje"];
                 string strTCJE = Request["tcje"];
                 string strGWJE = Request["gwje"];
                 string strGZJE = Request["gzje"];
                 string strAVEJE = Request["aveje"];
-                string strDYTCA_RATATIO = Request["dytca_ratio"];
-                string strDYTCB_RATATIO = Request["dytcb_ratio"];
-                string strDYTCC_RATATIO = Request["dytcc_ratio"];
-                string strDYTCD_RATATIO = Request["dytcd_ratio"];
-                string strDYTCE_RATATIO = Request["dytce_ratio"];
-                string strDYTCF_RATATIO = Request["dytcf_ratio"];
+                string strDYTCA_RATIO = Request["dytca_ratio"];
+                string strDYTCB_RATIO = Request["dytcb_ratio"];
+                string strDYTCC_RATIO = Request["dytcc_ratio"];
+                string strDYTCD_RATIO = Request["dytcd_ratio"];
+                string strDYTCE_RATIO = Request["dytce_ratio"];
+                string strDYTCF_RATIO = Request["dytcf_ratio"];
                 string strDYTCA = Request["dytca"];
                 string strDYTCB = Request["dytcb"];
                 string strDYTCC = Request["dytcc"];
@@ -1176,7 +1176,7 @@ public partial class _Default : System.Web.UI.Page
                     SQLHelper.ConnectionString = System.Configuration.ConfigurationManager.ConnectionStrings["WS"].ConnectionString;
                 }
 
-                objGuideJSResponseInfo = objGuideJSHelper.SaveGuideJS_GW(strIBZ, strGroupNo, strGWD, strSL_D, strSL_X, strSL_L, strJG, strGWJEA, strGWJEB, strGWJEC, strGWJED, strGWJEE, strGWJEF, strGWJEA_RATATIO, strGWJEB_RATATIO, strGWJEC_RATATIO, strGWJED_RATATIO, strGWJEE_RATATIO, strGWJEF_RATATIO, strXTJE, strTCJE, strGWJE, strGZJE, strAVEJE, strDYTCA_RATATIO, strDYTCB_RATATIO, strDYTCC_RATATIO, strDYTCD_RATATIO, strDYTCE_RATATIO, strDYTCF_RATATIO, strDYTCA, strDYTCB, strDYTCC, strDYTCD, strDYTCE, strDYTCF, strTCSJMONEY, strTCQPMONEY, strTCGSMONEY, strQdh, appath, ph, strPersonId, strPerson);
+                objGuideJSResponseInfo = objGuideJSHelper.SaveGuideJS_GW(strIBZ, strGroupNo, strGWD, strSL_D, strSL_X, strSL_L, strJG, strGWJEA, strGWJEB, strGWJEC, strGWJED, strGWJEE, strGWJEF, strGWJEA_RATIO, strGWJEB_RATIO, strGWJEC_RATIO, strGWJED_RATIO, strGWJEE_RATIO, strGWJEF_RATIO, strXTJE, strTCJE, strGWJE, strGZJE, strAVEJE, strDYTCA_RATIO, strDYTCB_RATIO, strDYTCC_RATIO, strDYTCD_RATIO, strDYTCE_RATIO, strDYTCF_RATIO, strDYTCA, strDYTCB, strDYTCC, strDYTCD, strDYTCE, strDYTCF, strTCSJMONEY, strTCQPMONEY, strTCGSMONEY, strQdh, appath, ph, strPersonId, strPerson);
                 json_result = objGuideJSHelper.Serialize<GuideJSResponseInfo>(objGuideJSResponseInfo);
                 WriteLog("guidejs_gw返回:" + json_result, true);
             }
