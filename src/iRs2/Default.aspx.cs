@@ -671,8 +671,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -731,8 +730,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -783,8 +781,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -880,8 +877,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -1011,8 +1007,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -1076,8 +1071,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -1159,8 +1153,7 @@ public partial class _Default : System.Web.UI.Page
                 string ph = "";
                 if (Request.Files.Count > 0)
                 {
-                    Guid strName = Guid.NewGuid();//获取唯一标识
-                    ph = strName.ToString();
+                    ph = Guid.NewGuid().ToString();//获取唯一标识
                     HttpPostedFile file = Request.Files[0];
                     file.SaveAs(appath + ph + ".jpg");
                 }
@@ -1561,8 +1554,7 @@ public partial class _Default : System.Web.UI.Page
         if (m_ApplicationPath == "") return;
 
         StreamWriter sw = null;
-        string logpath = "";
-        logpath = m_ApplicationPath + "\\log\\app" + string.Format("{0:yyyyMMdd}", DateTime.Now) + ".Log";
+        string logpath = m_ApplicationPath + "\\log\\app" + string.Format("{0:yyyyMMdd}", DateTime.Now) + ".Log";
 
         try
         {
